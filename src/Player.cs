@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum PowerType { None, Shoot, Stick, Dash };
 
 public class Player : MonoBehaviour
 {
