@@ -138,6 +138,19 @@ namespace UnityEngine
             return default(T);
         }
 
+        public T[] GetComponents<T>()
+        {
+            var result = new List<T>();
+            foreach (var component in components)
+            {
+                if (!component.destroyed && component is T found)
+                {
+                    result.Add(found);
+                }
+            }
+            return result.ToArray();
+        }
+
         public T GetComponentInParent<T>()
         {
             return m_Transform.GetComponentInParent<T>();

@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Example
+{
+    /// <summary>
+    /// Starts the game at "Main Menu", or at the scene named as the argument, and plays the
+    /// commands read from standard input.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Scenes.Register();
+            var host = new Host(Console.Out);
+            host.Start(args.Length > 0 ? args[0] : "Main Menu");
+            string line;
+            while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+            {
+                host.Execute(line);
+            }
+            return 0;
+        }
+    }
+}
