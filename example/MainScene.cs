@@ -248,7 +248,7 @@ namespace Example
         static void MakeDoor(string name, float x, bool mega)
         {
             var go = Make(name, x, 0, null, "Button");
-            Box(go, 0.4f, 1.2f, true, -0.5f, 0.6f);
+            Box(go, 0.6f, 1.2f, true, 0, 0.6f);
             go.AddComponent<Animator>();
             var button = go.AddComponent<DoorButton>();
             button.doorOpenTime = 1;
