@@ -14,7 +14,7 @@ namespace Example
         /// <summary>
         /// Where the things of the level stand (x of their centre).
         /// </summary>
-        public const float LeftWall = -6.5f, Secret = -4.5f, Spawn = 0, HealthPickup = 3, ShootUnlock = 5,
+        public const float LeftWall = -15.5f, Secret = -12, Spawn = 0, HealthPickup = 3, ShootUnlock = 5,
             MaxAmmoUpgrade = 7, RechargeStation = 9, Door = 12, StickUnlock = 14, MegaShootUnlock = 16,
             MegaDoor = 19, DashUnlock = 21, Block = 24, SecondCheckPoint = 27, PainBlock = 29, LowWall = 31.25f,
             Lunger = 36, Ledge = 40, GakkoWall = 43.75f, Gakko = 46, Sign = 50, AmmoPickup = 52, GameEnd = 57;
@@ -25,9 +25,9 @@ namespace Example
             Physics2D.IgnoreLayerCollision(EnemyLayer, EnemyBulletLayer);
 
             // Ground and walls, with a pit after the Lunger's patrol.
-            Ground("Ground", -6, Ledge, -1, 0);
+            Ground("Ground", -15, Ledge, -1, 0);
             Ground("Ground Right", Ledge + 2, 60, -1, 0);
-            Ground("Left Wall", -7, -6, 0, 10);
+            Ground("Left Wall", -16, -15, 0, 10);
             Ground("Right Wall", 60, 61, 0, 10);
             Ground("Low Wall", LowWall - 0.25f, LowWall + 0.25f, 0, 1);
             Ground("Gakko Wall", GakkoWall - 0.25f, GakkoWall + 0.25f, 0, 1);

@@ -361,9 +361,9 @@ public class Player : MonoBehaviour
             }
 
             //Charge up sounds
-            if (Input.GetButton("Action") && powerVariable == PowerType.Shoot && megaShootUnlocked && zapperAmmo > 0)
+            if (Input.GetButton("Action") && powerVariable == PowerType.Shoot && megaShootUnlocked)
             {
-                if (chargeStart)
+                if (chargeStart && zapperAmmo > 0)
                 {
                     chargeSounds.PlayOneShot(playerMegaZapperCharge);
                 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Example;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,12 +22,17 @@ public sealed class Game
         if (!s_Registered)
         {
             Scenes.Register();
+            SceneManager.Register("Empty", () => { });
             s_Registered = true;
         }
+        // The last test's scene goes first: what its objects do as they go is not this test's.
+        SceneManager.LoadNow("Empty");
         UnityEngine.Random.InitState(1);
         Engine.Errors.Clear();
         host = new Host(output);
         host.Start(scene);
+        // The first frame runs every Start.
+        host.Execute("1");
     }
 
     /// <summary>
@@ -38,7 +44,7 @@ public sealed class Game
         {
             host.Execute(command);
         }
-        Assert.Empty(Engine.Errors);
+        Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
         return this;
     }
 
