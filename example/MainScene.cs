@@ -21,6 +21,12 @@ namespace Example
 
         static void MainScene()
         {
+            // The project's collision matrix: the secret probe meets secret areas only.
+            for (int layer = 0; layer < 32; layer++)
+            {
+                Physics2D.IgnoreLayerCollision(SecretLayer, layer, layer != SecretAreaLayer);
+            }
+            Physics2D.IgnoreLayerCollision(PlayerLayer, EnemyLayer, false);
             Physics2D.IgnoreLayerCollision(PlayerLayer, BulletLayer);
             Physics2D.IgnoreLayerCollision(EnemyLayer, EnemyBulletLayer);
 
@@ -54,7 +60,7 @@ namespace Example
             Make("EnemySpawn").AddComponent<EnemySpawn>();
 
             // Pickups, upgrades and unlocks.
-            var secret = Make("SecretOverlay", Secret, 0.75f);
+            var secret = Make("SecretOverlay", Secret, 0.75f, null, null, SecretAreaLayer);
             Look(secret, "secretWall");
             Box(secret, 2, 1.5f, true);
             secret.AddComponent<SecretOverlay>();
@@ -142,7 +148,7 @@ namespace Example
             player.wallCheckBottom = Make("wallCheckBottom", 0.55f, -0.6f, go.transform, null, PlayerLayer);
             player.zapperBarrel = Make("zapperBarrel", 0.8f, 0.1f, go.transform, null, PlayerLayer).transform;
             Box(Make("DashCollider", 0.3f, 0, go.transform, "DashCollider", PlayerLayer), 1.4f, 1.4f, true);
-            Box(Make("SecretCollider", 0, 0, go.transform, "SecretCollider", PlayerLayer), 0.3f, 0.3f, true);
+            Box(Make("SecretCollider", 0, 0, go.transform, "SecretCollider", SecretLayer), 0.3f, 0.3f, true);
             var modes = new List<GameObject>();
             foreach (var mode in new[] { "None", "Shoot", "Stick", "Dash" })
             {
@@ -295,7 +301,7 @@ namespace Example
             Enemy(lunger, 3);
             var feet = Make("FeetCollider", 0, -0.3f, go.transform, null, EnemyLayer).AddComponent<CircleCollider2D>();
             feet.radius = 0.2f;
-            Box(Make("DamageArea", 0, 0, go.transform, "Lunger", EnemyLayer), 1.3f, 1);
+            Box(Make("DamageArea", 0, 0, go.transform, "Lunger", EnemyLayer), 1.3f, 1, true);
             lunger.groundCheck = Make("groundCheck", 0, -0.55f, go.transform, null, EnemyLayer).transform;
             lunger.wallCheck = Make("wallCheck", -0.5f, 0, go.transform, null, EnemyLayer).transform;
             lunger.floorCheck = Make("floorCheck", -0.6f, -0.6f, go.transform, null, EnemyLayer).transform;

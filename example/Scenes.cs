@@ -15,6 +15,8 @@ namespace Example
         public const int EnemyLayer = 10;
         public const int BulletLayer = 11;
         public const int EnemyBulletLayer = 12;
+        public const int SecretLayer = 13;
+        public const int SecretAreaLayer = 14;
 
         public static void Register()
         {

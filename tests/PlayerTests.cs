@@ -140,4 +140,84 @@ public class PlayerTests
         game.Do("12");
         Assert.True(end == null);
     }
+
+    [Fact]
+    public void DashCrossesTheGroundOnItsCooldownAndOnceEachTimeInTheAir()
+    {
+        var game = new Game("Main Scene");
+        var player = Game.Player;
+        game.Do("1 Keypad3").At(-5);
+        game.Do("1 Action");
+        Assert.True(player.isDashing);
+        Assert.Equal(0, Body.gravityScale);
+        Assert.True(game.Heard("playerDash"));
+        game.Do("15");
+        Assert.False(player.isDashing);
+        Assert.Equal(1, Body.gravityScale);
+        Assert.InRange(player.transform.position.x, -2.2f, -1.8f);
+
+        game.Do("1 Action");
+        Assert.False(player.isDashing);
+        game.Do("40", "1 Action");
+        Assert.True(player.isDashing);
+
+        game.Do("60", "1 Jump", "5", "1 Action");
+        Assert.True(player.isDashing);
+        Assert.False(player.onGround);
+        game.Do("15", "1 Action");
+        Assert.False(player.isDashing);
+        Assert.False(player.onGround);
+    }
+
+    [Fact]
+    public void ADashBreaksADestroyingBlockThatStopsAWalk()
+    {
+        var game = new Game("Main Scene");
+        var player = Game.Player;
+        game.Do("1 Keypad3").At(Scenes.Block - 2);
+        game.Do("30 Horizontal=1");
+        Assert.InRange(player.transform.position.x, Scenes.Block - 0.81f, Scenes.Block - 0.79f);
+        var block = GameObject.Find("DestroyingBlock");
+        game.Do("1 Action");
+        game.Until(() => !block.GetComponent<BoxCollider2D>().enabled, 10);
+        Assert.True(game.Heard("blockBreak"));
+        game.Do("20");
+        Assert.True(block == null);
+        Assert.True(player.transform.position.x > Scenes.Block);
+    }
+
+    [Fact]
+    public void UnlocksAddPowersAndSwapsCycleThemWithTheSpritesAndIcon()
+    {
+        var game = new Game("Main Scene");
+        var player = Game.Player;
+        var icon = Game.Get<UnityEngine.UI.Image>("AbilitySwapUI");
+        Assert.Equal("noneEquipped", icon.sprite.name);
+        game.At(Scenes.ShootUnlock - 1).Do("20 Horizontal=1");
+        Assert.Equal(PowerType.Shoot, player.powerVariable);
+        Assert.True(game.Heard("majorUpgrades"));
+        Assert.Equal(new[] { false, true, false, false }, player.ModeSprites.Select(s => s.GetComponent<SpriteRenderer>().enabled));
+        Assert.Equal("shootEquippedSolo", icon.sprite.name);
+        game.At(Scenes.StickUnlock - 1).Do("20 Horizontal=1");
+        Assert.Equal(PowerType.Stick, player.powerVariable);
+        Assert.Equal("stickEquippedBeforeMax", icon.sprite.name);
+        game.At(Scenes.MegaShootUnlock - 1).Do("20 Horizontal=1");
+        Assert.True(player.megaShootUnlocked);
+        Assert.Equal(PowerType.Shoot, player.powerVariable);
+        Assert.Equal("shootEquippedBeforeMax", icon.sprite.name);
+        game.At(Scenes.DashUnlock - 1).Do("20 Horizontal=1");
+        Assert.Equal(new[] { PowerType.Shoot, PowerType.Stick, PowerType.Dash }, player.unlockedPowers);
+        Assert.Equal(PowerType.Dash, player.powerVariable);
+        Assert.Equal("dashEquipped", icon.sprite.name);
+        Assert.True(player.ModeSprites[3].GetComponent<SpriteRenderer>().enabled);
+
+        game.Do("1 SwapRight");
+        Assert.Equal(PowerType.Shoot, player.powerVariable);
+        Assert.True(game.Heard("playerPowerSwap"));
+        Assert.Equal("shootEquipped", icon.sprite.name);
+        game.Do("1 SwapLeft", "1", "1 SwapLeft", "1");
+        Assert.Equal(PowerType.Stick, player.powerVariable);
+        Assert.Equal("stickEquipped", icon.sprite.name);
+        Assert.Equal(new[] { false, false, true, false }, player.ModeSprites.Select(s => s.GetComponent<SpriteRenderer>().enabled));
+    }
 }
