@@ -235,7 +235,7 @@ namespace Example
             body.gravityScale = 0;
             Box(go, width, height, true);
             var bullet = go.AddComponent<ZapperBullet>();
-            bullet.bulletSpeed = 0.3f;
+            bullet.bulletSpeed = 0.2f;
             bullet.bulletType = small;
             bullet.bulletEnd = BulletEnd("zapperEnd");
             bullet.bigBulletEnd = BulletEnd("megaZapperEnd");
@@ -301,7 +301,7 @@ namespace Example
             Enemy(lunger, 3);
             var feet = Make("FeetCollider", 0, -0.3f, go.transform, null, EnemyLayer).AddComponent<CircleCollider2D>();
             feet.radius = 0.2f;
-            Box(Make("DamageArea", 0, 0, go.transform, "Lunger", EnemyLayer), 1.3f, 1, true);
+            Box(Make("DamageArea", 0, 0, go.transform, "Lunger", EnemyLayer), 1.6f, 1, true);
             lunger.groundCheck = Make("groundCheck", 0, -0.55f, go.transform, null, EnemyLayer).transform;
             lunger.wallCheck = Make("wallCheck", -0.5f, 0, go.transform, null, EnemyLayer).transform;
             lunger.floorCheck = Make("floorCheck", -0.6f, -0.6f, go.transform, null, EnemyLayer).transform;

@@ -31,8 +31,8 @@ public sealed class Game
         Engine.Errors.Clear();
         host = new Host(output);
         host.Start(scene);
-        // The first frame runs every Start.
-        host.Execute("1");
+        // The first frame runs every Start, the second the Starts of what those made.
+        host.Execute("2");
     }
 
     /// <summary>

@@ -132,7 +132,7 @@ public class PlayerTests
         var bullet = GameObject.Find("zapperBullet(Clone)");
         var x = bullet.transform.position.x;
         game.Do("10");
-        Assert.Equal(x - 3, bullet.transform.position.x, 2);
+        Assert.Equal(x - 2, bullet.transform.position.x, 2);
         Assert.Equal(-1, bullet.transform.localScale.x);
         game.Until(() => bullet == null);
         var end = GameObject.Find("zapperEnd(Clone)");
