@@ -73,10 +73,11 @@ namespace Example
             Key<TransformKeyframe>(spin, 0);
             Key<TransformKeyframe>(spin, 1).transform.localRotation = Quaternion.Euler(0, 0, 90);
             Key<TransformKeyframe>(spin, 2).transform.localRotation = Quaternion.Euler(0, 0, 180);
-            var pulse = Clip<FloatTimelinedClip>("Pulse", Listener<Camera2DPixelsToUnitsListener>(l => l.Target = camera2D));
-            Key<FloatKeyframe>(pulse, 0).Value = 32;
-            Key<FloatKeyframe>(pulse, 1).Value = 48;
-            Key<FloatKeyframe>(pulse, 2).Value = 32;
+            var speaker = Make("Speaker").AddComponent<AudioSource>();
+            var pulse = Clip<FloatTimelinedClip>("Pulse", Listener<AudioSourceVolumeListener>(l => l.AudioSource = speaker));
+            Key<FloatKeyframe>(pulse, 0).Value = 0;
+            Key<FloatKeyframe>(pulse, 1).Value = 1;
+            Key<FloatKeyframe>(pulse, 2).Value = 0.5f;
             var delay = Clip<DelayClip>("Delay");
             var zoom = Clip<FloatFromToClip>("Zoom", Listener<Camera2DPixelsToUnitsListener>(l => l.Target = camera2D));
             zoom.From = 32;
