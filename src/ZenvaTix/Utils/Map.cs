@@ -95,7 +95,7 @@ namespace ZenvaTix.Utils
                 {
                     for (var i = 0; i < map.Width; i++)
                     {
-                        expandedMap[i + absXGrowth, j + absYGrowth] = map[i, j];
+                        expandedMap[i - Math.Min(xGrowth, 0), j - Math.Min(yGrowth, 0)] = map[i, j];
                     }
                 }
                 map = expandedMap;
