@@ -160,9 +160,10 @@ namespace Example
             {
                 return f.ToString(null, CultureInfo.InvariantCulture);
             }
-            if (value != null && !value.GetType().IsPrimitive && value.GetType().IsValueType && value.GetType().IsDefined(typeof(SerializableAttribute), false))
+            var type = value == null ? null : value.GetType();
+            if (type != null && type.IsValueType && !type.IsPrimitive && !type.IsEnum && type.Assembly != typeof(int).Assembly && type.Namespace != "UnityEngine")
             {
-                return "{" + string.Join(", ", value.GetType().GetFields().Select(field => field.Name + " " + Format(field.GetValue(value)))) + "}";
+                return "{" + string.Join(", ", type.GetFields(BindingFlags.Instance | BindingFlags.Public).Select(field => field.Name + " " + Format(field.GetValue(value)))) + "}";
             }
             return value == null ? "null" : value.ToString();
         }
