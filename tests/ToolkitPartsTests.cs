@@ -30,6 +30,17 @@ public class ToolkitPartsTests
         return new GameObject(name).AddComponent<T>();
     }
 
+    /// <summary>
+    /// A generic action whose handler is task, as an inspector would wire it.
+    /// </summary>
+    public static GenericAction Generic(string name, UnityAction task)
+    {
+        var action = Make<GenericAction>(name);
+        action.Tasks = new UnityEvent();
+        action.Tasks.AddListener(task);
+        return action;
+    }
+
     [Fact]
     public void TheSceneEventRequestsItsActionsAtTheirTimes()
     {
@@ -58,9 +69,7 @@ public class ToolkitPartsTests
     {
         var game = new Game("Toolkit");
         var count = 0;
-        var action = Make<GenericAction>("Counter");
-        action.Tasks = new UnityEvent();
-        action.Tasks.AddListener(() => count++);
+        var action = Generic("Counter", () => count++);
         game.Do("3");
         Assert.Equal(0, count);
         action.Request();
@@ -133,12 +142,8 @@ public class ToolkitPartsTests
         Assert.False(GlobalSwitches.Get(GlobalSwitch.DESTROYED_WALL_1));
 
         var count = 0;
-        var never = Make<GenericAction>("Never");
-        never.Tasks = new UnityEvent();
-        never.Tasks.AddListener(() => count += 100);
-        var always = Make<GenericAction>("Always");
-        always.Tasks = new UnityEvent();
-        always.Tasks.AddListener(() => count++);
+        var never = Generic("Never", () => count += 100);
+        var always = Generic("Always", () => count++);
         var random = Make<RandomAction>("Random");
         random.Items = new[]
         {

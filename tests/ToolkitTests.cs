@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 using ZenvaTix;
@@ -185,9 +184,7 @@ public class ToolkitTests
 
     static PlayableEventItem Item(float time, string name, List<string> fired)
     {
-        var action = new GameObject(name).AddComponent<GenericAction>();
-        action.Tasks = new UnityEvent();
-        action.Tasks.AddListener(() => fired.Add(name));
+        var action = ToolkitPartsTests.Generic(name, () => fired.Add(name));
         return new PlayableEventItem { Time = time, Requestables = new Requestable[] { action } };
     }
 }

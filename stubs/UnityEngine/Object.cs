@@ -141,7 +141,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         public Texture mainTexture;
         public Vector2 mainTextureScale = Vector2.one;
         public Vector2 mainTextureOffset;
@@ -150,8 +149,7 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
-            name = shader == null ? "Material" : shader.name;
+            name = shader.name;
         }
 
         public void SetFloat(string name, float value)
@@ -165,22 +163,9 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
-        public Rect bounds;
 
         public void RecalculateBounds()
         {
-            if (vertices.Length == 0)
-            {
-                bounds = new Rect(0, 0, 0, 0);
-                return;
-            }
-            float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
-            foreach (var v in vertices)
-            {
-                minX = Math.Min(minX, v.x); minY = Math.Min(minY, v.y);
-                maxX = Math.Max(maxX, v.x); maxY = Math.Max(maxY, v.y);
-            }
-            bounds = new Rect(minX, minY, maxX - minX, maxY - minY);
         }
 
         public void RecalculateNormals()

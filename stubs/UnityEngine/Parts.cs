@@ -75,7 +75,6 @@ namespace UnityEngine
         public static readonly List<AudioClip> started = new List<AudioClip>();
         public AudioClip clip;
         public float volume = 1f;
-        public bool isPlaying;
 
         public void Play()
         {
@@ -84,14 +83,12 @@ namespace UnityEngine
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
             if (clip != null)
             {
-                isPlaying = true;
                 started.Add(clip);
             }
         }
