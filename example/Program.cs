@@ -14,7 +14,15 @@ namespace Example
         {
             Scenes.Register();
             var host = new Host(Console.Out);
-            host.Start(args.Length > 0 ? args[0] : "Main Menu");
+            try
+            {
+                host.Start(args.Length > 0 ? args[0] : "Main Menu");
+            }
+            catch (ArgumentException e)
+            {
+                Console.Error.WriteLine(e.Message + ": the scenes are Main Menu, Main Scene and Toolkit");
+                return 1;
+            }
             string line;
             while (!Application.quitRequested && (line = Console.ReadLine()) != null)
             {

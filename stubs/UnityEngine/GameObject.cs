@@ -31,7 +31,7 @@ namespace UnityEngine
             Attach(m_Transform);
             if (!prefab)
             {
-                Engine.Register(this);
+                Engine.objects.Add(this);
             }
         }
 
@@ -68,7 +68,7 @@ namespace UnityEngine
             }
             else
             {
-                Engine.Deactivated(this);
+                Engine.Deactivated();
             }
         }
 
