@@ -5,11 +5,6 @@ using Xunit;
 
 public class EnemyTests
 {
-    static Lunger Lunger
-    {
-        get { return Object.FindObjectsOfType<Lunger>().Single(); }
-    }
-
     static Gakko Gakko
     {
         get { return Object.FindObjectsOfType<Gakko>().Single(); }
@@ -24,7 +19,7 @@ public class EnemyTests
     public void TheLungerPatrolsTurningAtTheWallAndAtTheLedge()
     {
         var game = new Game("Main Scene");
-        var lunger = Lunger;
+        var lunger = Game.Lunger;
         Assert.Equal(-1.5f, VelocityX(lunger));
         game.Until(() => VelocityX(lunger) > 0, 200);
         Assert.InRange(lunger.transform.position.x, Scenes.LowWall + 0.25f + 0.5f, Scenes.LowWall + 0.25f + 0.7f);
@@ -38,7 +33,7 @@ public class EnemyTests
     public void TheLungerSeesThePlayerAlertsThenLunges()
     {
         var game = new Game("Main Scene");
-        var lunger = Lunger;
+        var lunger = Game.Lunger;
         var alert = lunger.transform.FindChild("Sprite").GetComponent<Animator>();
         game.At(Scenes.Lunger - 5);
         Assert.False(alert.GetBool("Alert"));
@@ -57,7 +52,7 @@ public class EnemyTests
     public void ShotsAndDashesHurtTheLungerWithAHitFlashUntilItDiesAndDrops()
     {
         var game = new Game("Main Scene");
-        var lunger = Lunger;
+        var lunger = Game.Lunger;
         var sprite = lunger.transform.FindChild("Sprite").GetComponent<SpriteRenderer>();
         var hit = lunger.transform.FindChild("SpriteHit").GetComponent<SpriteRenderer>();
         Game.Player.canBeHurt = false;

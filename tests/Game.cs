@@ -90,6 +90,14 @@ public sealed class Game
     }
 
     /// <summary>
+    /// The live Lunger: EnemySpawn's clone of the scene's one.
+    /// </summary>
+    public static Lunger Lunger
+    {
+        get { return UnityEngine.Object.FindObjectsOfType<Lunger>().Single(); }
+    }
+
+    /// <summary>
     /// Puts the player at x on the ground, as a checkpoint respawn would.
     /// </summary>
     public Game At(float x, float y = 0.48f)

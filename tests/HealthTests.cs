@@ -5,11 +5,6 @@ using Xunit;
 
 public class HealthTests
 {
-    static Lunger Lunger
-    {
-        get { return Object.FindObjectsOfType<Lunger>().Single(); }
-    }
-
     [Fact]
     public void PainBlocksHurtAndKnockThePlayerBackThenItCanBeHurtAgain()
     {
@@ -31,7 +26,7 @@ public class HealthTests
     {
         var game = new Game("Main Scene");
         var player = Game.Player;
-        game.At(Lunger.transform.position.x - 0.7f);
+        game.At(Game.Lunger.transform.position.x - 0.7f);
         Assert.Equal(4, player.playerHealth);
         game.Until(() => player.canBeHurt);
         game.At(Scenes.Gakko - 0.5f);
@@ -46,7 +41,7 @@ public class HealthTests
     {
         var game = new Game("Main Scene");
         var player = Game.Player;
-        var lunger = Lunger;
+        var lunger = Game.Lunger;
         lunger.health = 1;
         game.At(Scenes.SecondCheckPoint).Do("1");
         player.playerHealth = 1;
@@ -65,7 +60,7 @@ public class HealthTests
         Assert.False(Physics2D.GetIgnoreLayerCollision(8, 10));
         game.Do("1");
         Assert.True(lunger == null);
-        Assert.Equal(4, Lunger.health);
+        Assert.Equal(4, Game.Lunger.health);
     }
 
     [Fact]
