@@ -60,6 +60,12 @@ public class ToolkitTests
         game.Do("5");
         Assert.Equal(1, Track.Progress);
         Assert.True(Director.HasState(DirectorState.CompletedRight));
+
+        Director.Playable.MoveTo(0.01f);
+        Director.SetPlaybackSpeed(-1);
+        game.Do("2");
+        Assert.Equal(0, Track.Progress);
+        Assert.True(Director.HasState(DirectorState.CompletedLeft));
     }
 
     [Fact]
@@ -180,6 +186,20 @@ public class ToolkitTests
         clip.Step(-1, LoopMode.Repeat);
         game.Do("1");
         Assert.Equal("ab", string.Concat(fired));
+
+        // A Yoyo bounce requests only what the playhead crossed on its way to the end and back.
+        clip.MoveTo(0.7f);
+        game.Do("1");
+        fired.Clear();
+        clip.Step(0.4f, LoopMode.Yoyo);
+        game.Do("1");
+        Assert.Equal("b", string.Concat(fired));
+        clip.MoveTo(0.3f);
+        game.Do("1");
+        fired.Clear();
+        clip.Step(-0.4f, LoopMode.Yoyo);
+        game.Do("1");
+        Assert.Equal("a", string.Concat(fired));
     }
 
     static PlayableEventItem Item(float time, string name, List<string> fired)

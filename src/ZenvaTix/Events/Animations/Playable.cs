@@ -31,9 +31,8 @@ namespace ZenvaTix.Events.Animations
 
             if (this.DesiredProgress < 0)
             {
-                // Overflow before the start is taken from the progress of the previous frame, not
-                // from the desired value.
-                this.TimeOverflow = this.Duration * this.Progress;
+                // Example: Duration 2 and desired -0.25 give an overflow of -0.5 seconds.
+                this.TimeOverflow = this.Duration * this.DesiredProgress;
                 switch (loopMode)
                 {
                     case LoopMode.Repeat:

@@ -125,8 +125,10 @@ namespace ZenvaTix.Events.Animations
                         }
                     }
 
-                    // The final partial pass runs from the end down to the current time.
-                    this.RunBackward(curr, to.Duration);
+                    // The final partial pass runs from the end down to the current time, or in Yoyo
+                    // after an odd loop count, up from 0 to it.
+                    if (loopMode == LoopMode.Yoyo && to.Loops % 2 != 0) this.RunForward(0, curr);
+                    else this.RunBackward(curr, to.Duration);
                 }
                 else
                 {
@@ -154,7 +156,10 @@ namespace ZenvaTix.Events.Animations
                         }
                     }
 
-                    this.RunForward(0, curr);
+                    // The final partial pass runs up from 0 to the current time, or in Yoyo after an
+                    // odd loop count, from the end down to it.
+                    if (loopMode == LoopMode.Yoyo && to.Loops % 2 != 0) this.RunBackward(curr, to.Duration);
+                    else this.RunForward(0, curr);
                 }
             }
         }
