@@ -122,7 +122,8 @@ namespace Example
             foreach (var component in go.GetComponents<Component>())
             {
                 var type = component.GetType();
-                for (var t = type; t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
+                // MonoBehaviour's own members are the stand-in's, so the walk skips to Behaviour's enabled.
+                for (var t = type; t != typeof(Component); t = t.BaseType == typeof(MonoBehaviour) ? typeof(Behaviour) : t.BaseType)
                 {
                     foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {

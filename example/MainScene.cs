@@ -30,9 +30,10 @@ namespace Example
             Physics2D.IgnoreLayerCollision(PlayerLayer, BulletLayer);
             Physics2D.IgnoreLayerCollision(EnemyLayer, EnemyBulletLayer);
 
-            // Ground and walls, with a pit after the Lunger's patrol.
+            // Ground and walls, with a pit one unit deep after the Lunger's patrol.
             Ground("Ground", -15, Ledge, -1, 0);
             Ground("Ground Right", Ledge + 2, 60, -1, 0);
+            Ground("Pit Floor", Ledge, Ledge + 2, -2, -1);
             Ground("Left Wall", -16, -15, 0, 10);
             Ground("Right Wall", 60, 61, 0, 10);
             Ground("Low Wall", LowWall - 0.25f, LowWall + 0.25f, 0, 1);

@@ -99,6 +99,8 @@ public class ToolkitTests
         Assert.Equal(new Color(1, 0, 0, 1), Game.Get<SpriteRenderer>("Box").color);
         Assert.Equal(new Color(1, 0, 0, 1), Game.Get<Image>("Panel").color);
         Assert.Equal(90, Game.Get<Transform>("Box").rotation.eulerAngles.z, 1);
+        game.Until(() => Track.Progress * 6 >= 1.499f);
+        Assert.Equal(135, Game.Get<Transform>("Box").localEulerAngles.z, 1);
 
         // The Track plays its children one after another: the pulse starts after the sequence.
         game.Until(() => Track.Progress * 6 >= 2.999f);

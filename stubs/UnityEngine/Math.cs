@@ -115,6 +115,15 @@ namespace UnityEngine
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
 
+        /// <summary>
+        /// The same rotation at unit length; identity for a zero one.
+        /// </summary>
+        public static Quaternion Normalize(Quaternion q)
+        {
+            var length = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return length < 1e-6f ? identity : new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
+        }
+
         public Vector3 eulerAngles
         {
             get

@@ -15,7 +15,6 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
         internal Transform m_Parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -128,6 +127,16 @@ namespace UnityEngine
             get { return m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition); }
             set { localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
         }
+
+        /// <summary>
+        /// Kept at unit length, as Unity's Transform keeps it; copied by Instantiate.
+        /// </summary>
+        [field: SerializeField]
+        public Quaternion localRotation
+        {
+            get { return field; }
+            set { field = Quaternion.Normalize(value); }
+        } = Quaternion.identity;
 
         public Quaternion rotation
         {
