@@ -196,9 +196,8 @@ public class Gakko : BaseEnemy {
             health = health - baseUnitScript.dashDamage;
 
         }
-        // Checked after any trigger, so overlapping hits after death can restart Death; the dead
-        // flag stops only Update.
-        if (health <= 0)
+        // Checked after any trigger; the dead flag keeps a hit after death from restarting Death.
+        if (health <= 0 && !dead)
         {
             gakkoSounds.clip = deathSound[Random.Range(0, deathSound.Length)];
             gakkoSounds.Play();

@@ -210,7 +210,7 @@ public class Lunger : BaseEnemy
         {
             health = health - baseUnitScript.dashDamage;
         }
-        if (health <= 0)
+        if (health <= 0 && !dead)
         {
             lizardSounds.clip = deathSound[Random.Range(0, deathSound.Length)];
             lizardSounds.Play();

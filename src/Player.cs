@@ -61,6 +61,7 @@ public class Player : MonoBehaviour
     private bool onWallBottom;
     public bool onWallCheck;
     public float wallJumpTime;
+    private Coroutine wallJumpRoutine;
 
     //WallJump Variables
     public bool canWallStick;
@@ -269,7 +270,7 @@ public class Player : MonoBehaviour
         }
 
         //bool values for raycast checks
-        var direction = facingRight ? -1 : 1;
+        var direction = facingRight ? 1 : -1;
         onWallTop = Physics2D.Raycast(wallCheckTop.transform.position, Vector2.right * direction, wallRayLength, whatIsWall);
         onWallBottom = Physics2D.Raycast(wallCheckBottom.transform.position, Vector2.right * direction, wallRayLength, whatIsWall);
         groundMiddle = Physics2D.Raycast(groundCheckMiddle.transform.position, -Vector2.up, groundRayLength, whatIsWall);
@@ -479,9 +480,11 @@ public class Player : MonoBehaviour
                 playerMovement.AddForce(new Vector2(wallJumpForce, wallJumpForce * 1.5f));
             }
 
-            // This gets a new iterator instance, so it does not stop a WallJump already running;
-            // an earlier coroutine can still reset the flags sooner.
-            StopCoroutine(WallJump());
+            // Stops a WallJump already running, so that it cannot reset the flags sooner.
+            if (wallJumpRoutine != null)
+            {
+                StopCoroutine(wallJumpRoutine);
+            }
             StartWallJump();
             modeAnimations[2].SetBool("Sticking", false);
 
@@ -514,7 +517,7 @@ public class Player : MonoBehaviour
         facingRight = !facingRight;
         wallJumpRecharging = true;
         Flip();
-        StartCoroutine(WallJump());
+        wallJumpRoutine = StartCoroutine(WallJump());
     }
 
     //Resets back to default Values

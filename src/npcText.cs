@@ -43,12 +43,11 @@ public class npcText : MonoBehaviour
 
         if (msr.enabled == true)
         {
-            // The rise slows by raiseSlow each frame until raiseSpeed is no longer positive; it
-            // can step one past zero and then stays there.
+            // The rise slows by raiseSlow each frame until raiseSpeed reaches zero, where it stays.
             transform.Translate(Vector2.up * (raiseSpeed));
             if (raiseSpeed > 0)
             {
-                raiseSpeed -= raiseSlow;
+                raiseSpeed = Mathf.Max(raiseSpeed - raiseSlow, 0);
             }
         }
     }

@@ -70,7 +70,7 @@ public class EnemyTests
         game.Do("1 Action");
         game.Until(() => lunger.health < 3, 20);
         Assert.Equal(1, lunger.health);
-        game.Do("20", "1 SwapRight", "26 Action", "1");
+        game.Do("20", "1 SwapRight", "1 Action");
         game.Until(() => lunger.dead, 20);
         Assert.Contains(game.Printed(), line => line.StartsWith("sound lungerDeath"));
         Assert.Contains(Object.FindObjectsOfType<Rigidbody2D>(), b => b.name == "HealthDrop(Clone)" || b.name == "AmmoDrop(Clone)");

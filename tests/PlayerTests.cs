@@ -55,6 +55,9 @@ public class PlayerTests
         var player = Game.Player;
         game.Do("1 Keypad2");
         Assert.Equal(PowerType.Stick, player.powerVariable);
+        // Facing a wall on its right, a little away from it, the wall probes reach it.
+        game.At(Scenes.LowWall - 0.25f - 0.35f);
+        Assert.True(player.onWallCheck);
         game.At(Scenes.LeftWall + 1);
         game.Do("10 Horizontal=-1", "1 Jump Horizontal=-1");
         game.Until(() => Body.gravityScale == 0);

@@ -242,6 +242,20 @@ public class ToolkitPartsTests
         Assert.Equal(new Vector2(-6 / 64f, -10 / 64f), material.mainTextureOffset);
         Assert.Equal(0, material.floats["PixelSnap"]);
         Assert.Equal(Color.white, material.color);
+
+        // A renderer that picked up another's mesh and material leaves them when it goes; the
+        // one that made them takes them along.
+        var other = new GameObject("Other");
+        other.AddComponent<MeshFilter>().sharedMesh = mesh;
+        other.AddComponent<MeshRenderer>().sharedMaterial = material;
+        other.AddComponent<ParallaxRenderer>();
+        game.Do("1");
+        UnityEngine.Object.Destroy(other);
+        game.Do("1");
+        Assert.True(mesh && material);
+        UnityEngine.Object.Destroy(background.gameObject);
+        game.Do("1");
+        Assert.False(mesh || material);
     }
 
     sealed class Pooled : MonoBehaviour, IPoolObject

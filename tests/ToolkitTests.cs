@@ -158,6 +158,15 @@ public class ToolkitTests
         Assert.Equal(7.5f, clip.Value, 3);
         clip.MoveTo(1.5f);
         Assert.Equal(20, clip.Value, 3);
+
+        // A single keyframe gives its own value.
+        var single = new GameObject("Single");
+        var only = new GameObject("Key").AddComponent<FloatKeyframe>();
+        only.Value = 4;
+        only.transform.parent = single.transform;
+        var still = single.AddComponent<FloatTimelinedClip>();
+        still.Step(0.02f);
+        Assert.Equal(4, still.Value);
     }
 
     [Fact]

@@ -79,6 +79,13 @@ namespace ZenvaTix.Level
 		/// The mesh.
 		/// </summary>
 		private Mesh mesh;
+
+		/// <summary>
+		/// Whether Start made the material and the mesh, which are then destroyed with this.
+		/// </summary>
+		private bool ownMaterial;
+
+		private bool ownMesh;
 		
 		/// <summary>
 		/// The quad uvs.
@@ -241,6 +248,7 @@ namespace ZenvaTix.Level
 				if (this.material == null)
 				{
 					this.material = new Material(Shader.Find("Parallax"));
+					this.ownMaterial = true;
 					this.meshRenderer.sharedMaterial = this.material;
 				}
 			}
@@ -252,6 +260,7 @@ namespace ZenvaTix.Level
 				{
 					this.mesh = new Mesh();
 					this.mesh.name = "Parallax";
+					this.ownMesh = true;
 					this.meshFilter.sharedMesh = this.mesh;
 				}
 			}
@@ -265,11 +274,11 @@ namespace ZenvaTix.Level
 		/// </summary>
 		public void OnDestroy()
 		{
-			// Both are destroyed even when they were picked up from the filter or renderer rather
-			// than created here. DestroyImmediate is used in the editor, where Destroy is not
+			// Only what Start created is destroyed: a mesh or material picked up from the filter or
+			// renderer may be shared. DestroyImmediate is used in the editor, where Destroy is not
 			// allowed outside play mode.
-			var mesh = this.mesh;
-			var material = this.material;
+			var mesh = this.ownMesh ? this.mesh : null;
+			var material = this.ownMaterial ? this.material : null;
 			if (Application.isEditor)
 			{
 		        if (mesh)

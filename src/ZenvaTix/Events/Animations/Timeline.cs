@@ -67,8 +67,7 @@ namespace ZenvaTix.Events.Animations
         public void FindFromTo(float time, out Keyframe<T> from, out Keyframe<T> to)
         {
             from = null; to = null;
-            // With a single keyframe, from and to are the same, so the blend fraction divides zero
-            // by zero.
+            // With a single keyframe, from and to are the same.
             if (this.Count == 1)
             {
                 from = this._Keyframes[0];

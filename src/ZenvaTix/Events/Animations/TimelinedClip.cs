@@ -45,7 +45,8 @@ namespace ZenvaTix.Events.Animations
                 this.Value = this.LerpValue(
                     from.GetValue(),
                     to.GetValue(),
-                    (time - from.Time) / (to.Time - from.Time)
+                    // A single keyframe is both ends, and gives its own value.
+                    from == to ? 0f : (time - from.Time) / (to.Time - from.Time)
                 );
             }
         }
