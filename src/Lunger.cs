@@ -219,7 +219,7 @@ public class Lunger : BaseEnemy
             // here so the corpse neither falls nor hurts.
             feetCollider.enabled = false;
             enemyMovement.velocity = new Vector2(0, 0);
-            enemyMovement.SetUseGravity(false);
+            enemyMovement.gravityScale = 0;
             enemyDamageCollider.enabled = false;
         }
 

@@ -10,6 +10,7 @@ public class Player : MonoBehaviour
     //Player movement variables
     [Header("Base Movement Variables")]
     protected Rigidbody2D playerMovement;
+    private float baseGravityScale;
     public int movementSpeed;
     public float jumpHeight;
     public float wallJumpForce;
@@ -219,6 +220,7 @@ public class Player : MonoBehaviour
 
         dashCollider = GameObject.Find("DashCollider");
         playerMovement = GetComponent<Rigidbody2D>();
+        baseGravityScale = playerMovement.gravityScale;
         groundCheckRight = GameObject.Find("groundCheckRight");
         groundCheckLeft = GameObject.Find("groundCheckLeft");
         InvokeRepeating("Footsteps", 0, 0.34f);
@@ -299,7 +301,7 @@ public class Player : MonoBehaviour
                 anim.SetBool("Landing", false);
             }
             canAct = true;
-            playerMovement.SetUseGravity(true);
+            playerMovement.gravityScale = baseGravityScale;
         }
 
         if (groundMiddle || groundLeft || groundRight)
@@ -347,7 +349,7 @@ public class Player : MonoBehaviour
         // the stick branch sets; a dash keeps gravity off on its own.
         if (!onWallCheck && !isDashing)
         {
-            playerMovement.SetUseGravity(true);
+            playerMovement.gravityScale = baseGravityScale;
         }
 
         //Lots of other methods if player is alive
@@ -437,13 +439,13 @@ public class Player : MonoBehaviour
                 baseSounds.PlayOneShot(wallStick);
             }
             GetComponent<Rigidbody2D>().velocity = new Vector2(playerMovement.velocity.x, 0);
-            playerMovement.SetUseGravity(false);
+            playerMovement.gravityScale = 0;
             wallStickTime -= Time.deltaTime;
             // After wallStickMaxTime seconds the player slides off and cannot stick again until
             // grounded or a wall jump ends.
             if (wallStickTime < 0)
             {
-                playerMovement.SetUseGravity(true);
+                playerMovement.gravityScale = baseGravityScale;
                 canWallStick = false;
             }
         }
@@ -690,7 +692,7 @@ public class Player : MonoBehaviour
     //Lets go of the wall when swapping away from stick
     private void ResetGravity()
     {
-        playerMovement.SetUseGravity(true);
+        playerMovement.gravityScale = baseGravityScale;
         canWallStick = false;
     }
 
@@ -733,10 +735,10 @@ public class Player : MonoBehaviour
         GetComponent<Rigidbody2D>().velocity = new Vector2(0,0);
         isDashing = true;
         groundDashCooldown = groundDashMaxCooldown;
-        playerMovement.SetUseGravity(false);
+        playerMovement.gravityScale = 0;
         
         yield return new WaitForSeconds(dashTime);
-        playerMovement.SetUseGravity(true);
+        playerMovement.gravityScale = baseGravityScale;
         modeAnimations[3].SetBool("Dash", false);
         isDashing = false;
         canBeHurt = true;
