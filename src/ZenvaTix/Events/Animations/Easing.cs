@@ -191,69 +191,69 @@ namespace ZenvaTix.Events.Animations
                 // Exact ends are returned because the decaying sine does not reach 0 or 1 exactly.
                 if (progress == 0f) return 0f;
                 if (progress == 1f) return 1f;
-                double a;
-                double b = A;
-                double p = P;
+                double shift;
+                double amplitude = A;
+                double period = P;
 
-                if (b < 1)
+                if (amplitude < 1)
                 {
-                    b = 1;
-                    a = p / 4;
+                    amplitude = 1;
+                    shift = period / 4;
                 }
                 else
                 {
-                    a = p * Math.Asin(1 / b) / (2 * Math.PI);
+                    shift = period * Math.Asin(1 / amplitude) / (2 * Math.PI);
                 }
 
                 // Pre-decrement makes the exponent run from -10 to 0, so oscillation grows toward
                 // the end.
-                return (float)-(b * Math.Pow(2, 10 * (--progress)) * Math.Sin((progress - a) * (2 * Math.PI) / p));
+                return (float)-(amplitude * Math.Pow(2, 10 * (--progress)) * Math.Sin((progress - shift) * (2 * Math.PI) / period));
             }
 
             public static float Out(float progress)
             {
                 if (progress == 0f) return 0f;
                 if (progress == 1f) return 1f;
-                double a;
-                double b = A;
-                double p = P;
+                double shift;
+                double amplitude = A;
+                double period = P;
 
-                if (b < 1)
+                if (amplitude < 1)
                 {
-                    b = 1;
-                    a = p / 4;
+                    amplitude = 1;
+                    shift = period / 4;
                 }
                 else
                 {
-                    a = p * Math.Asin(1 / b) / (2 * Math.PI);
+                    shift = period * Math.Asin(1 / amplitude) / (2 * Math.PI);
                 }
 
-                return (float)(b * Math.Pow(2, -10 * progress) * Math.Sin((progress - a) * (2 * Math.PI) / p) + 1);
+                return (float)(amplitude * Math.Pow(2, -10 * progress) * Math.Sin((progress - shift) * (2 * Math.PI) / period) + 1);
             }
 
             public static float InOut(float progress)
             {
                 if (progress == 0f) return 0f;
                 if (progress == 1f) return 1f;
-                double a;
-                double b = A;
-                double p = P;
+                double shift;
+                double amplitude = A;
+                double period = P;
 
-                if (b < 1)
+                if (amplitude < 1)
                 {
-                    b = 1;
-                    a = p / 4;
+                    amplitude = 1;
+                    shift = period / 4;
                 }
                 else
                 {
-                    a = p * Math.Asin(1 / b) / (2 * Math.PI);
+                    shift = period * Math.Asin(1 / amplitude) / (2 * Math.PI);
                 }
 
                 progress *= 2;
                 // Both halves pre-decrement progress from 0..2 into -1..1 before the same form is
                 // applied.
-                if (progress < 1) return (float)(-0.5 * (b * Math.Pow(2, 10 * (--progress)) * Math.Sin((progress - a) * (2 * Math.PI) / p)));
-                return (float)(b * Math.Pow(2, -10 * (--progress)) * Math.Sin((progress - a) * (2 * Math.PI) / p) * 0.5 + 1);
+                if (progress < 1) return (float)(-0.5 * (amplitude * Math.Pow(2, 10 * (--progress)) * Math.Sin((progress - shift) * (2 * Math.PI) / period)));
+                return (float)(amplitude * Math.Pow(2, -10 * (--progress)) * Math.Sin((progress - shift) * (2 * Math.PI) / period) * 0.5 + 1);
             }
         }
 
