@@ -9,7 +9,7 @@ public class AbilitySwapUI : MonoBehaviour {
     public Sprite noneEquipped, shootEquipped, stickEquipped, dashEquipped, shootEquippedSolo, shootEquippedBeforeMax, stickEquippedBeforeMax;
     Player playerScript;
     GameObject player;
-    Image spriteRenderer;
+    Image image;
     /// <summary>
     /// Progress stage from 0 to 3. It only ever rises, one step at a time, in the order Shoot,
     /// Stick, Dash.
@@ -17,7 +17,7 @@ public class AbilitySwapUI : MonoBehaviour {
     int maxPower;
     // Start is called before the first frame update
     void Start() {
-        spriteRenderer = GetComponent<Image>();
+        image = GetComponent<Image>();
         player = GameObject.Find("Main Lizard");
         playerScript = player.GetComponent<Player>();
         maxPower = 0;
@@ -26,19 +26,19 @@ public class AbilitySwapUI : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         if(playerScript.powerVariable == PowerType.None) {
-            spriteRenderer.sprite = noneEquipped;
+            image.sprite = noneEquipped;
         }
         if(playerScript.powerVariable == PowerType.Shoot) {
             if(maxPower == 0) {
                 maxPower = 1;
             }
             if(maxPower == 1) {
-                spriteRenderer.sprite = shootEquippedSolo;
+                image.sprite = shootEquippedSolo;
             }
             if(maxPower == 2) {
-                spriteRenderer.sprite = shootEquippedBeforeMax;
+                image.sprite = shootEquippedBeforeMax;
             }else if(maxPower == 3) {
-                spriteRenderer.sprite = shootEquipped;
+                image.sprite = shootEquipped;
             }
         }
         if(playerScript.powerVariable == PowerType.Stick) {
@@ -48,9 +48,9 @@ public class AbilitySwapUI : MonoBehaviour {
                 maxPower = 2;
             }
             if(maxPower == 2) {
-                spriteRenderer.sprite = stickEquippedBeforeMax;
+                image.sprite = stickEquippedBeforeMax;
             }else if(maxPower == 3) {
-                spriteRenderer.sprite = stickEquipped;
+                image.sprite = stickEquipped;
             }
         }
        
@@ -59,7 +59,7 @@ public class AbilitySwapUI : MonoBehaviour {
             if(maxPower == 2) {
                 maxPower = 3;
             }
-            spriteRenderer.sprite = dashEquipped;
+            image.sprite = dashEquipped;
         }
 
     }

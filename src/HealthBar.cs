@@ -39,8 +39,8 @@ public class HealthBar : MonoBehaviour
         health = Mathf.Clamp(health, 0, maxHealth);
 
         // Adjust number of full hearts
-        var fullCount = GetComponentsInChildren<FullHealthSprite>();
-        for (var i = fullCount.Length; i < health; ++i)
+        var fullHearts = GetComponentsInChildren<FullHealthSprite>();
+        for (var i = fullHearts.Length; i < health; ++i)
         {
             var heart = Instantiate(fullPrefab);
             heart.transform.SetParent(transform, false);
@@ -48,23 +48,23 @@ public class HealthBar : MonoBehaviour
         }
         // Removes from the end of the found array. Destroy is deferred, so the loop works from the
         // array length, not from a fresh lookup.
-        for (var i = fullCount.Length; i > health; --i)
+        for (var i = fullHearts.Length; i > health; --i)
         {
-            Destroy(fullCount[i - 1].gameObject);
+            Destroy(fullHearts[i - 1].gameObject);
         }
 
         // Adjust number of empty hearts
-        var emptyCount = GetComponentsInChildren<EmptyHealthSprite>();
-        for (var i = emptyCount.Length; i < maxHealth - health; ++i)
+        var emptyHearts = GetComponentsInChildren<EmptyHealthSprite>();
+        for (var i = emptyHearts.Length; i < maxHealth - health; ++i)
         {
             var heart = Instantiate(emptyPrefab);
             heart.transform.SetParent(transform, false);
             heart.rectTransform.SetAsFirstSibling(); // Need to reposition in list since we added a new heart
             heart.gameObject.SetActive(true);
         }
-        for (var i = emptyCount.Length; i > maxHealth - health; --i)
+        for (var i = emptyHearts.Length; i > maxHealth - health; --i)
         {
-            Destroy(emptyCount[i - 1].gameObject);
+            Destroy(emptyHearts[i - 1].gameObject);
         }
 
         // reposition

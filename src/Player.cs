@@ -276,10 +276,8 @@ public class Player : MonoBehaviour
         onWallTop = Physics2D.Raycast(wallCheckTop.transform.position, Vector2.right * direction, wallRayLength, whatIsWall);
         onWallBottom = Physics2D.Raycast(wallCheckBottom.transform.position, Vector2.right * direction, wallRayLength, whatIsWall);
         groundMiddle = Physics2D.Raycast(groundCheckMiddle.transform.position, -Vector2.up, groundRayLength, whatIsWall);
-        // The left probe feeds groundRight and the right probe feeds groundLeft; both only matter
-        // OR-ed together, so the swap has no effect.
-        groundRight = Physics2D.Raycast(groundCheckLeft.transform.position, -Vector2.up, groundRayLength, whatIsWall);
-        groundLeft = Physics2D.Raycast(groundCheckRight.transform.position, -Vector2.up, groundRayLength, whatIsWall);
+        groundLeft = Physics2D.Raycast(groundCheckLeft.transform.position, -Vector2.up, groundRayLength, whatIsWall);
+        groundRight = Physics2D.Raycast(groundCheckRight.transform.position, -Vector2.up, groundRayLength, whatIsWall);
         // A longer probe than groundRayLength; while it hits, the floor is near enough that wall
         // sticking and wall jumping are refused.
         wallJumpRay = Physics2D.Raycast(groundCheckMiddle.transform.position, -Vector2.up, wallJumpRayL, whatIsWall);

@@ -9,12 +9,11 @@ public class ZapperBullet : BaseBullet {
     void Start ()
     {
         pauseScreenScript = GameObject.Find("Pause Screen").GetComponent<PauseScreen>();
-        GameObject player = GameObject.Find("Main Lizard");
-        Player bullet = player.GetComponent<Player>();
+        Player playerScript = GameObject.Find("Main Lizard").GetComponent<Player>();
         // Lifetime is read from the player's zapperTravelTime at spawn, so later changes affect
         // only new bullets.
-        Destroy(gameObject, bullet.zapperTravelTime);
-        if (bullet.facingRight == false)
+        Destroy(gameObject, playerScript.zapperTravelTime);
+        if (playerScript.facingRight == false)
         {
             // Mirrors the sprite when the player faces left; direction records this for movement.
             transform.localScale = new Vector3(transform.localScale.x * -1, transform.localScale.y, transform.localScale.z);

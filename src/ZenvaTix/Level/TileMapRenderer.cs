@@ -10,7 +10,7 @@ namespace ZenvaTix.Level
 
 		public Material Material;
 
-		private TileMap _Editor;
+		private TileMap _TileMap;
 
 		private Tile[] _ScreenTiles;
 
@@ -20,7 +20,7 @@ namespace ZenvaTix.Level
 		{
 			// Reusable on-screen tiles, grown on demand and never shrunk.
 			_ScreenTiles = new Tile[AVERAGE_NUMBER_OF_TILES_ON_SCREEN];
-			_Editor = GetComponent<TileMap>();
+			_TileMap = GetComponent<TileMap>();
 		}
 
 		private void Update()
@@ -31,8 +31,8 @@ namespace ZenvaTix.Level
 			var cameraTopRight = camera.ViewportToWorldPoint(new Vector3(cameraRect.max.x, cameraRect.max.y, camera.nearClipPlane));
 			// The extra row and column cover partly visible tiles at each edge, e.g. a 10-unit
 			// view with 0.32-unit tiles needs ceil(31.25) + 1 = 33.
-			var columns = _Editor == null ? 0 : Mathf.CeilToInt((cameraTopRight.x - cameraBottomLeft.x) / _Editor.UnitWidth) + 1;
-			var rows = _Editor == null ? 0 : Mathf.CeilToInt((cameraTopRight.y - cameraBottomLeft.y) / _Editor.UnitHeight) + 1;
+			var columns = _TileMap == null ? 0 : Mathf.CeilToInt((cameraTopRight.x - cameraBottomLeft.x) / _TileMap.UnitWidth) + 1;
+			var rows = _TileMap == null ? 0 : Mathf.CeilToInt((cameraTopRight.y - cameraBottomLeft.y) / _TileMap.UnitHeight) + 1;
 			var needed = columns * rows;
 			// Shrinking only lowers the count; objects stay allocated for reuse.
 			if (needed < _ScreenTileCount)
@@ -57,11 +57,11 @@ namespace ZenvaTix.Level
 				}
 				_ScreenTileCount = needed;
 			}
-			var mapOrigin = _Editor.TileToWorld(_Editor.Left, _Editor.Bottom);
+			var mapOrigin = _TileMap.TileToWorld(_TileMap.Left, _TileMap.Bottom);
 			// Floor rather than truncation keeps cells correct when the camera is left of or below
 			// the map.
-			var offsetX = Mathf.FloorToInt((cameraBottomLeft.x - mapOrigin.x) / _Editor.UnitWidth);
-			var offsetY = Mathf.FloorToInt((cameraBottomLeft.y - mapOrigin.y) / _Editor.UnitHeight);
+			var offsetX = Mathf.FloorToInt((cameraBottomLeft.x - mapOrigin.x) / _TileMap.UnitWidth);
+			var offsetY = Mathf.FloorToInt((cameraBottomLeft.y - mapOrigin.y) / _TileMap.UnitHeight);
 			for (int y = 0; y < rows; ++y)
 			{
 				for (int x = 0; x < columns; ++x)
@@ -71,15 +71,15 @@ namespace ZenvaTix.Level
 					var tile = _ScreenTiles[x + y * columns];
 					var tileX = offsetX + x;
 					var tileY = offsetY + y;
-					if (tileX < 0 || tileX >= _Editor.Width ||
-						tileY < 0 || tileY >= _Editor.Height)
+					if (tileX < 0 || tileX >= _TileMap.Width ||
+						tileY < 0 || tileY >= _TileMap.Height)
 					{
 						continue;
 					}
 
-					tile.SpriteRenderer.sprite = _Editor.Data[tileX, tileY];
+					tile.SpriteRenderer.sprite = _TileMap.Data[tileX, tileY];
 					// Tiles have no parent, so localPosition is a world position.
-					tile.Transform.localPosition = _Editor.TileToWorld(_Editor.Left + tileX, _Editor.Bottom + tileY);
+					tile.Transform.localPosition = _TileMap.TileToWorld(_TileMap.Left + tileX, _TileMap.Bottom + tileY);
 				}
 			}
 		}

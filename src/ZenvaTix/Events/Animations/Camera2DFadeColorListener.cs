@@ -19,20 +19,20 @@ namespace ZenvaTix.Events.Animations
         /// <param name="loopMode"></param>
         public override void Listen(Playable to, LoopMode loopMode)
         {
-            bool gauge;
+            bool apply;
 
             // With ListenToChangesOnly set, the colour is written only when progress has moved
             // since the last call.
             if (ListenToChangesOnly)
             {
-                gauge = to.PreviousProgress != to.Progress;
+                apply = to.PreviousProgress != to.Progress;
             }
             else
             {
-                gauge = true;
+                apply = true;
             }
 
-            if (gauge)
+            if (apply)
             {
                 // Expects a Color clip; any other playable fails this cast.
                 Target.FadeColor = ((Clip<Color>)to).Value;
