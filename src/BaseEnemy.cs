@@ -42,7 +42,7 @@ public class BaseEnemy : MonoBehaviour {
         // health always drops.
         if (baseUnitScript.megaShootUnlocked == true && pickupToSpawn == ammoPickup || pickupToSpawn == healthPickup)
         {
-            GameObject _go = Instantiate(pickupToSpawn, transform.position, transform.rotation) as GameObject;
+            GameObject _go = Instantiate(pickupToSpawn, transform.position, transform.rotation);
             // Launch angle is 45 to 134 degrees, an upward fan; the int Range overload excludes 45
             // itself.
             float _angle = Random.Range(-45, 45) + 90;

@@ -45,7 +45,7 @@ public class EnemySpawn : MonoBehaviour {
         {
             // Clones are built from the inactive templates, so they start inactive and are
             // activated explicitly.
-            EnemyCheck clone = Instantiate(enemy, enemy.transform.position, enemy.transform.rotation) as EnemyCheck;
+            EnemyCheck clone = Instantiate(enemy, enemy.transform.position, enemy.transform.rotation);
             clone.gameObject.SetActive(true);
             enemyClones.Add(clone);
         }

@@ -146,9 +146,8 @@ public class Gakko : BaseEnemy {
 
     private void CreateBullet(Transform spawnPoint)
     {
-        GameObject _go = Instantiate(GakkoBullet, spawnPoint.position, spawnPoint.rotation) as GameObject;
-        GakkoBullet _goBulletScript = _go.GetComponent<GakkoBullet>();
-        _goBulletScript.myGakko = this;
+        GameObject _go = Instantiate(GakkoBullet, spawnPoint.position, spawnPoint.rotation);
+        _go.GetComponent<GakkoBullet>().myGakko = this;
         // Cooldown is also reset here, duplicating the reset after each attack.
         cooldownTime = coolDownMaxvalue;
     }

@@ -24,7 +24,7 @@ public class npcText : MonoBehaviour
         msr.sortingOrder = 10;
         // Saves the authored text on load and shows it hidden; it is restored when the player
         // touches the trigger.
-        dialog = txm.text.ToString();
+        dialog = txm.text;
         msr.enabled = false;
         timerStart = false;
     }

@@ -170,9 +170,8 @@ namespace ZenvaTix.Level
 			Dictionary<int, SpriteRenderer> row;
 			if (!EditorData.TryGetValue(y, out row))
 			{
-				var newRow = new Dictionary<int, SpriteRenderer>(2048);
-				EditorData[y] = newRow;
-				row = newRow;
+				row = new Dictionary<int, SpriteRenderer>(2048);
+				EditorData[y] = row;
 			}
 			return row;
 		}

@@ -26,7 +26,7 @@ namespace ZenvaTix.Other
 					var new_stack = new Stack<GameObject>(item.Quantity);
 					for (int j = 0; j < item.Quantity; ++j)
 					{
-						var game_object = Instantiate(item.Prefab) as GameObject;
+						var game_object = Instantiate(item.Prefab);
 						game_object.hideFlags = HideFlags.HideInHierarchy;
 						game_object.SetActive(false);
 						new_stack.Push(game_object);
@@ -54,7 +54,7 @@ namespace ZenvaTix.Other
 			// instance is pushed back.
 			if (stack.Count == 0)
 			{
-				game_object = Instantiate(Items[itemIndex].Prefab) as GameObject;
+				game_object = Instantiate(Items[itemIndex].Prefab);
 				game_object.hideFlags = HideFlags.HideInHierarchy;
 			}
 			else

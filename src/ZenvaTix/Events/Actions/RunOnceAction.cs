@@ -1,5 +1,3 @@
-using ZenvaTix.Events.Actions;
-
 namespace ZenvaTix.Events.Actions
 {
     /// <summary>
