@@ -262,13 +262,13 @@ public class Player : MonoBehaviour
         //Is the player sticking or not?
         if (onWallCheck && !onGround && powerVariable == PowerType.Stick && canWallStick && !wallJumpRay)
         {
-            // Index 2 is the Stick sprite's animator under the ModeSprites ordering that
-            // SpriteSwap relies on.
-            modeAnimations[2].SetBool("Sticking", true);
+            // The Stick sprite's animator, under the ModeSprites ordering that SpriteSwap relies
+            // on.
+            modeAnimations[(int)PowerType.Stick].SetBool("Sticking", true);
         }
         else
         {
-            modeAnimations[2].SetBool("Sticking", false);
+            modeAnimations[(int)PowerType.Stick].SetBool("Sticking", false);
         }
 
         //bool values for raycast checks
@@ -486,7 +486,7 @@ public class Player : MonoBehaviour
                 StopCoroutine(wallJumpRoutine);
             }
             StartWallJump();
-            modeAnimations[2].SetBool("Sticking", false);
+            modeAnimations[(int)PowerType.Stick].SetBool("Sticking", false);
 
             //Jump sound
             baseSounds.PlayOneShot(playerJump);
@@ -560,7 +560,7 @@ public class Player : MonoBehaviour
         {
             if (onGround)
             {
-                modeAnimations[1].SetTrigger("Shoot");                
+                modeAnimations[(int)PowerType.Shoot].SetTrigger("Shoot");                
             }
 
             //Firing Sound
@@ -584,7 +584,7 @@ public class Player : MonoBehaviour
 
             //Removed 1 ammo and shoot
             zapperAmmo -= 1;
-            modeAnimations[1].SetTrigger("Shoot");
+            modeAnimations[(int)PowerType.Shoot].SetTrigger("Shoot");
             Instantiate(bigZapperBullet, zapperBarrel.transform.position, zapperBarrel.transform.rotation);
         }
         else if (zapperAmmo == 0)
@@ -722,7 +722,7 @@ public class Player : MonoBehaviour
     {
         dashCollider.SetActive(true);
         specialSounds.PlayOneShot(playerDash);
-        modeAnimations[3].SetBool("Dash", true);
+        modeAnimations[(int)PowerType.Dash].SetBool("Dash", true);
         canMove = false;
         canDash = false;
         canGroundDash = false;
@@ -737,7 +737,7 @@ public class Player : MonoBehaviour
         
         yield return new WaitForSeconds(dashTime);
         playerMovement.gravityScale = baseGravityScale;
-        modeAnimations[3].SetBool("Dash", false);
+        modeAnimations[(int)PowerType.Dash].SetBool("Dash", false);
         isDashing = false;
         canBeHurt = true;
         canMove = true;

@@ -104,11 +104,11 @@ namespace ZenvaTix.Level
 		private readonly int[] quadTris = new int[]
 		{
 		  0,
-		  3 - 1,
-		  2 - 1,
-		  3 - 1,
-		  4 - 1,
-		  2 - 1
+		  2,
+		  1,
+		  2,
+		  3,
+		  1
 		};
 
 		/// <summary>
